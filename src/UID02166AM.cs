@@ -486,6 +486,9 @@ namespace Ixlelin.UserPanel
 			}
 
 			_ZNCFGTBMEntity.VART_CODE      	= _Entity.VART_CODE    	;
+			_ZNCFGTBMEntity.VART_NAME01     	= _Entity.VART_NAME01    	;
+			_ZNCFGTBMEntity.VART_CLASS_CODE     	= _Entity.VART_CLASS_CODE    	;
+			_ZNCFGTBMEntity.VART_TP_CODE     	= _Entity.VART_TP_CODE    	;
 			_ZNCFGTBMEntity.VART_VALUE       	= _Entity.VART_VALUE       	;
 			_ZNCFGTBMEntity.ACTIVE_BIT    	= _Entity.ACTIVE_BIT    	;
 
