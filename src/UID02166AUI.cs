@@ -52,6 +52,10 @@ namespace Ixlelin.UserPanel
             // ACTIVETAB reads them back when the user returns to this tab.
             if (cDefined_Code == "LOOKUP")
             {
+                // The posted lookup text and column reach the model's Data as column -> text.
+                objWebLookup.Text = ZZGeneral.XRequest("Txt_Quick_Lookup");
+                oWebOption.Text = ZZGeneral.XRequest("Txt_Quick_Field");
+                _XEventArgs.Data[oWebOption.Text] = objWebLookup.Text;
                 //獲得 未點選Tab時,尋找條件lookup
                 if (oWebOption.Text != "")
                 {
