@@ -206,8 +206,8 @@ namespace Ixlelin.Framework.Util
 	{
 		private Dictionary<string, object> _Row;
 
-		public List<AttributeMapping> Columns { get; private set; } = new List<AttributeMapping>();
-		public List<Dictionary<string, object>> Rows { get; private set; } = new List<Dictionary<string, object>>();
+		internal List<AttributeMapping> Columns { get; private set; } = new List<AttributeMapping>();
+		internal List<Dictionary<string, object>> Rows { get; private set; } = new List<Dictionary<string, object>>();
 
 		/// <summary>
 		/// Starts the declaration of the columns.

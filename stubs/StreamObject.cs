@@ -88,7 +88,7 @@ namespace Dot.StreamObject
 			DbName = dbName;
 		}
 
-		public string DbName { get; private set; }
+		internal string DbName { get; private set; }
 
 		public bool Writeable { get; set; }
 
@@ -308,7 +308,7 @@ namespace Dot.StreamObject
 			EntityType = entityType;
 		}
 
-		public Type EntityType { get; private set; }
+		internal Type EntityType { get; private set; }
 
 		public int Top { get; set; }
 

@@ -12,7 +12,7 @@ namespace UID02166ATests
 
 		private static string Row(string code, string column)
 		{
-			return Scalar("SELECT " + column + " FROM ZNCFGTBM WHERE VART_CODE = '" + code + "'");
+			return Scalar("SELECT " + column + " FROM ZNCFGTBM WHERE VART_CODE = @p0", code);
 		}
 
 		[Fact]

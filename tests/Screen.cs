@@ -39,13 +39,17 @@ namespace UID02166ATests
 			}
 		}
 
-		public static string Scalar(string sql)
+		public static string Scalar(string sql, params object[] args)
 		{
 			using (SqliteConnection conn = new SqliteConnection("Data Source=" + ZZGeneral.DbName()))
 			{
 				conn.Open();
 				SqliteCommand cmd = conn.CreateCommand();
 				cmd.CommandText = sql;
+				for (int i = 0; i < args.Length; i++)
+				{
+					cmd.Parameters.AddWithValue("@p" + i, args[i]);
+				}
 				return System.Convert.ToString(cmd.ExecuteScalar());
 			}
 		}
