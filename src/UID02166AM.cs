@@ -397,6 +397,7 @@ namespace Ixlelin.UserPanel
 					_Entity.USECURITY_CODE4	= _EntityObj.ZSECURITY_CODE4  ;
 					_Entity.USECURITY_CODE5	= _EntityObj.ZSECURITY_CODE5  ;
 					_Entity.USECURITY_CODE6	= _EntityObj.ZSECURITY_CODE6  ;
+					_Entity.USECURITY_RIGHT	= _EntityObj.ZSECURITY_RIGHT  ;
 					_Entity.DATA_STATUS_CODE	= "Verified"  ;
 				}
 			}
@@ -461,6 +462,7 @@ namespace Ixlelin.UserPanel
 			_Entity.USECURITY_CODE4	= _ZNCFGTBMEntity.ZSECURITY_CODE4  ;
 			_Entity.USECURITY_CODE5	= _ZNCFGTBMEntity.ZSECURITY_CODE5  ;
 			_Entity.USECURITY_CODE6	= _ZNCFGTBMEntity.ZSECURITY_CODE6  ;
+			_Entity.USECURITY_RIGHT	= _ZNCFGTBMEntity.ZSECURITY_RIGHT  ;
 
 			XSetting cSetting = XSetting.getInstance(base.DbName);
 			cSetting.Clear();

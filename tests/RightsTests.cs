@@ -10,7 +10,7 @@ namespace UID02166ATests
 			NewDatabase(@"
 				INSERT INTO ZZLIVE (LIVE_BLOCK, LOGON_ID) VALUES ('GUEST', 'GUEST'), ('VIEWER', 'VIEWER'), ('BRANCH', 'BRANCH'), ('ALL', 'ALL');
 				INSERT INTO ZZRIGHT (UID_CODE, LOGON_ID, RIGHT_CODE) VALUES ('UID02166A', 'VIEWER', 'ACCESS'), ('UID02166A', 'ALL', 'ACCESS'),
-					('UID02166A', 'BRANCH', 'ACCESS'), ('UID02166A', 'BRANCH', 'ADDNEW'), ('UID02166A', 'BRANCH', 'UPDATE'), ('UID02166A', 'BRANCH', 'DELETE');
+					('UID02166A', 'BRANCH', 'ACCESS'), ('UID02166A', 'BRANCH', 'ADDNEW'), ('UID02166A', 'BRANCH', 'UPDATE'), ('UID02166A', 'BRANCH', 'DELETE'), ('UID02166A', 'BRANCH', 'SECURITY_CODE');
 				INSERT INTO ZZDATA_AUTH (LOGON_ID, TABLE_NAME, SECURITY_CODE1, SECURITY_RIGHT) VALUES ('BRANCH', 'ZNCFGTBM', 'BR', 30);");
 		}
 
@@ -39,12 +39,15 @@ namespace UID02166ATests
 		{
 			string page = Click(Click(Open("ZZLiveBlock=BRANCH"), "New"), "Save", "Txt_ZNCFGTBM_VART_CODE=BR_PRINTER", "Txt_ZNCFGTBM_VART_NAME01=Branch printer", "Txt_ZNCFGTBM_VART_VALUE=lp0");
 			Assert.Equal("BR|30", Scalar("SELECT ZSECURITY_CODE1 || '|' || ZSECURITY_RIGHT FROM ZNCFGTBM WHERE VART_CODE = 'BR_PRINTER'"));
-			Assert.Equal("BR_PRINTER", Code(Click(page, "First")));
+			Assert.Equal("BR 30", Caption(page, "Txt_ZNCFGTBM_USECURITY_CODE1") + " " + Caption(page, "Txt_ZNCFGTBM_USECURITY_RIGHT"));
+			page = Click(page, "First");
+			Assert.Equal("BR_PRINTER 30", Code(page) + " " + Caption(page, "Txt_ZNCFGTBM_USECURITY_RIGHT"));
 			Assert.Equal(new[] { "VART_CODE DataEOF DataEOF" }, Exceptions(Click(page, "Next")));
 
 			page = Open("ZZLiveBlock=LOCAL&lnk_ZNCFGTBM_VART_CODE=BR_PRINTER");
 			Assert.Equal("", Field(page, "Txt_ZNCFGTBM_VART_NAME01"));
-			Assert.Equal("COMPANY_NAME", Code(Click(page, "First")));
+			string first = Click(page, "First");
+			Assert.Equal("COMPANY_NAME 50", Code(first) + " " + Caption(first, "Txt_ZNCFGTBM_USECURITY_RIGHT"));
 			Assert.Equal(new[] { "VART_CODE DataNotFd" }, Exceptions(Click(Click(page, "Edit"), "Save", "Txt_ZNCFGTBM_VART_NAME01=Mine", "Txt_ZNCFGTBM_VART_VALUE=lp1")));
 			Assert.Equal(new[] { "VART_CODE DataNotFd" }, Exceptions(Click(page, "Delete")));
 			Assert.Equal("lp0", Scalar("SELECT VART_VALUE FROM ZNCFGTBM WHERE VART_CODE = 'BR_PRINTER'"));
