@@ -581,6 +581,7 @@ namespace Ixlelin.UserPanel
 					_Entity.USECURITY_CODE4	= _ZNCFGTBMEntity.ZSECURITY_CODE4  ;
 					_Entity.USECURITY_CODE5	= _ZNCFGTBMEntity.ZSECURITY_CODE5  ;
 					_Entity.USECURITY_CODE6	= _ZNCFGTBMEntity.ZSECURITY_CODE6  ;
+					_Entity.USECURITY_RIGHT	= _ZNCFGTBMEntity.ZSECURITY_RIGHT  ;
 				}
 				else
 				{

@@ -42,15 +42,17 @@ namespace UID02166ATests
 			Assert.Equal("BR 30", Caption(page, "Txt_ZNCFGTBM_USECURITY_CODE1") + " " + Caption(page, "Txt_ZNCFGTBM_USECURITY_RIGHT"));
 			page = Click(page, "First");
 			Assert.Equal("BR_PRINTER 30", Code(page) + " " + Caption(page, "Txt_ZNCFGTBM_USECURITY_RIGHT"));
+			page = Click(Click(page, "Edit"), "Save", "Txt_ZNCFGTBM_VART_VALUE=lp1");
+			Assert.Equal("lp1 30", Scalar("SELECT VART_VALUE FROM ZNCFGTBM WHERE VART_CODE = 'BR_PRINTER'") + " " + Caption(page, "Txt_ZNCFGTBM_USECURITY_RIGHT"));
 			Assert.Equal(new[] { "VART_CODE DataEOF DataEOF" }, Exceptions(Click(page, "Next")));
 
 			page = Open("ZZLiveBlock=LOCAL&lnk_ZNCFGTBM_VART_CODE=BR_PRINTER");
 			Assert.Equal("", Field(page, "Txt_ZNCFGTBM_VART_NAME01"));
 			string first = Click(page, "First");
 			Assert.Equal("COMPANY_NAME 50", Code(first) + " " + Caption(first, "Txt_ZNCFGTBM_USECURITY_RIGHT"));
-			Assert.Equal(new[] { "VART_CODE DataNotFd" }, Exceptions(Click(Click(page, "Edit"), "Save", "Txt_ZNCFGTBM_VART_NAME01=Mine", "Txt_ZNCFGTBM_VART_VALUE=lp1")));
+			Assert.Equal(new[] { "VART_CODE DataNotFd" }, Exceptions(Click(Click(page, "Edit"), "Save", "Txt_ZNCFGTBM_VART_NAME01=Mine", "Txt_ZNCFGTBM_VART_VALUE=lp2")));
 			Assert.Equal(new[] { "VART_CODE DataNotFd" }, Exceptions(Click(page, "Delete")));
-			Assert.Equal("lp0", Scalar("SELECT VART_VALUE FROM ZNCFGTBM WHERE VART_CODE = 'BR_PRINTER'"));
+			Assert.Equal("lp1", Scalar("SELECT VART_VALUE FROM ZNCFGTBM WHERE VART_CODE = 'BR_PRINTER'"));
 
 			Assert.Equal("BR_PRINTER", Code(Open("ZZLiveBlock=ALL")));
 			Assert.Equal("ZZOrderByAsc", Code(Click(Open("ZZLiveBlock=ALL"), "Last")));
