@@ -185,7 +185,7 @@ namespace Ixlelin.UserPanel
             QueryRows    oQueryRows      = new QueryRows(base.Trans);
             oQueryRows.CommandText       = qry.SQLStatement;
 
-            oQueryRows.Top        = 10;
+            oQueryRows.Top        = objEventArgs.Top;
             oQueryRows.Open();
 
             Wxf    oWxf        = new Wxf();
@@ -566,6 +566,7 @@ namespace Ixlelin.UserPanel
 					}
 
 					_ZNCFGTBMEntity.VART_CODE      	= _Entity.VART_CODE    	;
+					_ZNCFGTBMEntity.VART_NAME01     	= _Entity.VART_NAME01    	;
 					_ZNCFGTBMEntity.VART_VALUE       	= _Entity.VART_VALUE       	;
 					_ZNCFGTBMEntity.ACTIVE_BIT    	= _Entity.ACTIVE_BIT    	;
 

@@ -75,7 +75,7 @@ namespace Ixlelin.UserPanel
                 {
                 //獲得 已點選Tab時,若是點回原來Tab 尋找條件 lookup
                     _UID02166AV.ZZPanels["UID02166A","lookup"]        = objWebLookup.Text;                  
-                    _UID02166AV.ZZPanels["UID02166A","column"]        = objWebLookup.Text;   
+                    _UID02166AV.ZZPanels["UID02166A","column"]        = oWebOption.Text;   
                 }
                
             }
@@ -298,9 +298,9 @@ namespace Ixlelin.UserPanel
                 {
                     this.Trans.RollBack();
                 }
-                catch (Exception)
+                catch (Exception err)
                 {
-
+                    ZZTrace.Error(ZFILE_NAME, err);
                 }
             }
             finally

@@ -31,6 +31,9 @@ namespace UID02166ATests
 			Assert.Equal("ADMIN", Caption(page, "Txt_ZNCFGTBM_UZADD_USER"));
 			Assert.Equal("UID02166A", Caption(page, "Txt_ZNCFGTBM_XUID_CODE"));
 			Assert.Empty(Exceptions(page));
+
+			Sql("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 12) INSERT INTO ZNCFGTBM (VART_CODE) SELECT 'V' || i FROM n");
+			Assert.Equal(15, ListCodes(Open()).Count);
 		}
 
 		[Fact]

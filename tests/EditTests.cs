@@ -69,13 +69,13 @@ namespace UID02166ATests
 		}
 
 		[Fact]
-		public void SavingAnEditedVariableWritesValueActiveFlagAndChangeStamp()
+		public void SavingAnEditedVariableWritesNameValueActiveFlagAndChangeStamp()
 		{
 			string page = Click(Click(Open(), "Next"), "Edit");
-			page = Click(page, "Save", "Txt_ZNCFGTBM_VART_VALUE=2027-04-01", "Txt_ZNCFGTBM_ACTIVE_BIT=");
+			page = Click(page, "Save", "Txt_ZNCFGTBM_VART_NAME01=Fiscal year start", "Txt_ZNCFGTBM_VART_VALUE=2027-04-01", "Txt_ZNCFGTBM_ACTIVE_BIT=");
 
 			Assert.Empty(Exceptions(page));
-			Assert.Equal("2027-04-01|0|ADMIN", Row("FISCAL_START", "VART_VALUE || '|' || ACTIVE_BIT || '|' || ZCHG_USER"));
+			Assert.Equal("Fiscal year start|2027-04-01|0|ADMIN", Row("FISCAL_START", "VART_NAME01 || '|' || VART_VALUE || '|' || ACTIVE_BIT || '|' || ZCHG_USER"));
 			Assert.NotEqual("", Row("FISCAL_START", "ZCHG_DATE"));
 			Assert.Equal("ADMIN", Caption(page, "Txt_ZNCFGTBM_UZCHG_USER"));
 
