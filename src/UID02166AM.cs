@@ -181,7 +181,6 @@ namespace Ixlelin.UserPanel
             qry.Make();
 
 			int 		iFieldCount		=	0;
-			int 		iRecordCount	=	0;
             QueryRows    oQueryRows      = new QueryRows(base.Trans);
             oQueryRows.CommandText       = qry.SQLStatement;
 
@@ -191,8 +190,7 @@ namespace Ixlelin.UserPanel
             Wxf    oWxf        = new Wxf();
             oWxf.XDeclareStart();
 			
-			foreach ( AttributeMapping attributeMapping in qry.AttributeMappings ) {
-				AttributeMapping oAttr = (AttributeMapping) attributeMapping;
+			foreach ( AttributeMapping oAttr in qry.AttributeMappings ) {
 				oWxf.XDeclare( oAttr );
 			}			
 
@@ -206,8 +204,7 @@ namespace Ixlelin.UserPanel
 				oWxf.AddNew();
 
 				iFieldCount		=	0;
-				foreach ( AttributeMapping attributeMapping in qry.AttributeMappings ) {
-					AttributeMapping oAttr = (AttributeMapping) attributeMapping;
+				foreach ( AttributeMapping oAttr in qry.AttributeMappings ) {
 					Object	oValue	=	oQueryRows[iFieldCount];
 					oWxf[oAttr.Name] = oValue;
 					
@@ -217,7 +214,7 @@ namespace Ixlelin.UserPanel
                         if(sPkData != "") {
                             sPkData += "|";
                         }
-                        sPkData += Ixlelin.Framework.Util.ZZGeneral.Base64Encoder(oAttr.ColumnName + "=" +oValue);
+                        sPkData += ZZGeneral.Base64Encoder(oAttr.ColumnName + "=" +oValue);
                     }
 					iFieldCount ++;
                 }
@@ -246,8 +243,6 @@ namespace Ixlelin.UserPanel
 				_Entity.Exceptions.Add(new LogisticException(this.objDefault.UID_CODE, "NotAccessRight", "")); 
                 return _Entity;
 			}
-
-			List<UID02166AE> _TEntitys			 = new List<UID02166AE>();
 
 			CriteriaRetrieve objRetrieveEntity = new CriteriaRetrieve(typeof(ZNCFGTBMEntity));
 			objRetrieveEntity.Top = objEventArgs.Top;
@@ -304,7 +299,7 @@ namespace Ixlelin.UserPanel
 				break;
             case "LOOKUP":
 
-				foreach(System.Collections.Generic.KeyValuePair<String, String> cItem in objEventArgs.Data)
+				foreach(KeyValuePair<String, String> cItem in objEventArgs.Data)
 				{
 					if(objEventArgs.Data.Count > 1)
 					{
@@ -427,8 +422,6 @@ namespace Ixlelin.UserPanel
 
 			ZNCFGTBMEntity	_ZNCFGTBMEntity          = new ZNCFGTBMEntity();
 
-			ZZHDKeyLib  oZZHDKeyLib    = new ZZHDKeyLib();
-            oZZHDKeyLib.Trans          = base.Trans;
  		    _ZNCFGTBMEntity.VART_CODE = _Entity.VART_CODE;
 
 			base.Trans.RetrieveEntity(_ZNCFGTBMEntity);
@@ -464,8 +457,7 @@ namespace Ixlelin.UserPanel
 			_Entity.USECURITY_CODE6	= _ZNCFGTBMEntity.ZSECURITY_CODE6  ;
 			_Entity.USECURITY_RIGHT	= _ZNCFGTBMEntity.ZSECURITY_RIGHT  ;
 
-			XSetting cSetting = XSetting.getInstance(base.DbName);
-			cSetting.Clear();
+			XSetting.getInstance(base.DbName).Clear();
 
 			if (_Entity.VART_TP_CODE == "D" && ! ZZGeneral.IsDateTime(_Entity.VART_VALUE))
 			{
@@ -542,8 +534,7 @@ namespace Ixlelin.UserPanel
 					_ZNCFGTBMEntity.ZCHG_DATE	= DateTime.Now;
 					_ZNCFGTBMEntity.ZCHG_USER	= base.ZZLOGON_ID;
 
-					XSetting cSetting = XSetting.getInstance(base.DbName);
-					cSetting.Clear();
+					XSetting.getInstance(base.DbName).Clear();
 
 					if (_Entity.VART_TP_CODE == "D" && ! ZZGeneral.IsDateTime(_Entity.VART_VALUE))
 					{

@@ -566,11 +566,6 @@ namespace Ixlelin.Framework
 		}
 	}
 
-	public class ZZHDKeyLib
-	{
-		public StreamContext Trans { get; set; }
-	}
-
 	/// <summary>
 	/// Plain stand-in for the sign-in service: the live sessions table (ZZLIVE) gives a live block's logon and
 	/// language; an unknown live block has no logon.
