@@ -333,8 +333,8 @@ namespace Ixlelin.UserPanel
 				break;
 			}
 
-            if(!string.IsNullOrEmpty("Everyone")) this.objCondition.Equals("LOGON_ID", "Everyone");
-            if(!string.IsNullOrEmpty("UXDefault")) this.objCondition.Equals("ROLE_CODE", "UXDefault");
+            this.objCondition.Equals("LOGON_ID", "Everyone");
+            this.objCondition.Equals("ROLE_CODE", "UXDefault");
             // 데이터 통제 조건.
             _DataPermission.AccessCondition(this.objCondition);
 
@@ -521,8 +521,8 @@ namespace Ixlelin.UserPanel
 
             this.objCondition.Equals("VART_CODE", _Entity.VART_CODE);
 
-            if(!string.IsNullOrEmpty("Everyone")) this.objCondition.Equals("LOGON_ID", "Everyone");
-            if(!string.IsNullOrEmpty("UXDefault")) this.objCondition.Equals("ROLE_CODE", "UXDefault");
+            this.objCondition.Equals("LOGON_ID", "Everyone");
+            this.objCondition.Equals("ROLE_CODE", "UXDefault");
             _DataPermission.UpdateCondition(this.objCondition);
 
             EntityObject _EntityObject = base.Trans.RetrieveEntity(this.objRetrieveEntity);
@@ -614,8 +614,8 @@ namespace Ixlelin.UserPanel
 
             this.objCondition.Equals("VART_CODE", _Entity.VART_CODE);
 
-            if(!string.IsNullOrEmpty("Everyone")) this.objCondition.Equals("LOGON_ID", "Everyone");
-            if(!string.IsNullOrEmpty("UXDefault")) this.objCondition.Equals("ROLE_CODE", "UXDefault");
+            this.objCondition.Equals("LOGON_ID", "Everyone");
+            this.objCondition.Equals("ROLE_CODE", "UXDefault");
             _DataPermission.DeleteCondition(this.objCondition);
 
             EntityObject _EntityObject = base.Trans.RetrieveEntity(this.objRetrieveEntity);
