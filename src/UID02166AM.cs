@@ -338,33 +338,33 @@ namespace Ixlelin.UserPanel
             // 데이터 통제 조건.
             _DataPermission.AccessCondition(this.objCondition);
 
-            List<ZNCFGTBMEntity> objEntity = base.Trans.RetrieveEntitys<ZNCFGTBMEntity>(objRetrieveEntity);
-			ZZTrace.Debug(ZFILE_NAME, "...123456...["+objEntity.Count);
+            List<ZNCFGTBMEntity> objEntitys = base.Trans.RetrieveEntitys<ZNCFGTBMEntity>(objRetrieveEntity);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...["+objEntitys.Count);
 
-            if (objEntity.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
+            if (objEntitys.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
             {
 				_Entity.Exceptions.Add(new LogisticException("VART_CODE", "DataEOF", "DataEOF"));
 				return _Entity;
             }
-            else if (objEntity.Count == 0 && objEventArgs.UDEF_CODE == "PREV")
+            else if (objEntitys.Count == 0 && objEventArgs.UDEF_CODE == "PREV")
             {
 				_Entity.Exceptions.Add(new LogisticException("VART_CODE", "DataBOF", "DataBOF"));
 				return _Entity;
             }
-            else if (objEntity.Count == 0 && (objEventArgs.UDEF_CODE == "FIRST" || objEventArgs.UDEF_CODE == "LAST"))
+            else if (objEntitys.Count == 0 && (objEventArgs.UDEF_CODE == "FIRST" || objEventArgs.UDEF_CODE == "LAST"))
             {
                 _Entity.Exceptions.Add(new LogisticException("VART_CODE", "DataBlank", "DataBlank"));
 				return _Entity;
             }
 			else
 			{
-                if(objEntity.Count == 0 && objEventArgs.UDEF_CODE == "LOOKUP")
+                if(objEntitys.Count == 0 && objEventArgs.UDEF_CODE == "LOOKUP")
                 {
                 }
-                else if (objEntity.Count == 0 && objEventArgs.UDEF_CODE == "ACTIVETAB")
+                else if (objEntitys.Count == 0 && objEventArgs.UDEF_CODE == "ACTIVETAB")
                 {
                 }
-				else if (objEntity.Count == 0)
+				else if (objEntitys.Count == 0)
 				{
 					if (objEventArgs.UDEF_CODE == "CANCEL")
 					{
@@ -373,7 +373,7 @@ namespace Ixlelin.UserPanel
 				}
 				else 
 				{
-                    ZNCFGTBMEntity _EntityObj = objEntity[0];
+                    ZNCFGTBMEntity _EntityObj = objEntitys[0];
                     ZZTrace.IXLELIN_DEBUG_LOG = true;
 			
 					_Entity.VART_CODE     	= _EntityObj.VART_CODE    	;
@@ -644,7 +644,7 @@ namespace Ixlelin.UserPanel
         /// 일반화된 UserMethod 흐름 구현.
         /// UD_CODE에 정의된 UserMethod 분기하여 처리하고자 할 경우 구현하는 영역입니다.
         /// </summary>		
-        public UID02166AE UserDefine(XEventArgs cMethod, UID02166AE _Entity)
+        public UID02166AE UserDefine(XEventArgs objEventArgs, UID02166AE _Entity)
         {
 			return _Entity;
 		}
