@@ -21,7 +21,7 @@ namespace Ixlelin.UserPanel
         private const string ZFILE_NAME = "UID02166AC";
         private const string IXLELIN_EDITION = "MIN";
                         //字義名稱電文用的事件物件
-        private Ixlelin.Framework.Business.XEventArgs _XEventArgs = new XEventArgs();
+        private XEventArgs _XEventArgs = new XEventArgs();
         //字義名稱資料庫操作類別的物件宣告
         private UID02166AM _UID02166AM = new UID02166AM();
 
@@ -319,7 +319,6 @@ namespace Ixlelin.UserPanel
         public override void OnInit(HttpContext objHttpContext)
         {
             _UID02166AV.OnInit(objHttpContext);
-            this.DbName                    = _UID02166AV.DbName;
             this.DbName                    = _UID02166AV.DbName;
             //電文物件
             this.ZZEventArgs                     = _UID02166AV.ZZEventArgs;

@@ -402,48 +402,48 @@ namespace Ixlelin.UserPanel {
 				objZNCFGTBM_USECURITY_CODE1.NEW_LINE = true; 
 				objZNCFGTBM_USECURITY_CODE1.Name = "Txt_ZNCFGTBM_USECURITY_CODE1"; 
 				objZNCFGTBM_USECURITY_CODE1.Caption = _Captions.Caption(UID_CODE, "lbl_USECURITY_CODE1"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_USECURITY_CODE1);
+				oXForm.AuthObject(objZNCFGTBM_USECURITY_CODE1);
 				objZNCFGTBM_USECURITY_CODE2.Name = "Txt_ZNCFGTBM_USECURITY_CODE2"; 
 				objZNCFGTBM_USECURITY_CODE2.Caption = _Captions.Caption(UID_CODE, "lbl_USECURITY_CODE2"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_USECURITY_CODE2);
+				oXForm.AuthObject(objZNCFGTBM_USECURITY_CODE2);
 				objZNCFGTBM_USECURITY_CODE3.NEW_LINE = true; 
 				objZNCFGTBM_USECURITY_CODE3.Name = "Txt_ZNCFGTBM_USECURITY_CODE3"; 
 				objZNCFGTBM_USECURITY_CODE3.Caption = _Captions.Caption(UID_CODE, "lbl_USECURITY_CODE3"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_USECURITY_CODE3);
+				oXForm.AuthObject(objZNCFGTBM_USECURITY_CODE3);
 				objZNCFGTBM_USECURITY_CODE4.Name = "Txt_ZNCFGTBM_USECURITY_CODE4"; 
 				objZNCFGTBM_USECURITY_CODE4.Caption = _Captions.Caption(UID_CODE, "lbl_USECURITY_CODE4"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_USECURITY_CODE4);
+				oXForm.AuthObject(objZNCFGTBM_USECURITY_CODE4);
 				objZNCFGTBM_USECURITY_CODE5.NEW_LINE = true; 
 				objZNCFGTBM_USECURITY_CODE5.Name = "Txt_ZNCFGTBM_USECURITY_CODE5"; 
 				objZNCFGTBM_USECURITY_CODE5.Caption = _Captions.Caption(UID_CODE, "lbl_USECURITY_CODE5"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_USECURITY_CODE5);
+				oXForm.AuthObject(objZNCFGTBM_USECURITY_CODE5);
 				objZNCFGTBM_USECURITY_CODE6.Name = "Txt_ZNCFGTBM_USECURITY_CODE6"; 
 				objZNCFGTBM_USECURITY_CODE6.Caption = _Captions.Caption(UID_CODE, "lbl_USECURITY_CODE6"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_USECURITY_CODE6);
+				oXForm.AuthObject(objZNCFGTBM_USECURITY_CODE6);
 				objZNCFGTBM_USECURITY_RIGHT.NEW_LINE = true; 
 				objZNCFGTBM_USECURITY_RIGHT.Name = "Txt_ZNCFGTBM_USECURITY_RIGHT"; 
 				objZNCFGTBM_USECURITY_RIGHT.Caption = _Captions.Caption(UID_CODE, "lbl_USECURITY_RIGHT"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_USECURITY_RIGHT);
+				oXForm.AuthObject(objZNCFGTBM_USECURITY_RIGHT);
 				// Stage stays on the same line as the security right; every other pair starts a
 				// new line.
 				objZNCFGTBM_USTAGE_CODE.NEW_LINE = false; 
 				objZNCFGTBM_USTAGE_CODE.Name = "Txt_ZNCFGTBM_USTAGE_CODE"; 
 				objZNCFGTBM_USTAGE_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_USTAGE_CODE"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_USTAGE_CODE);
+				oXForm.AuthObject(objZNCFGTBM_USTAGE_CODE);
 				objZNCFGTBM_UZADD_DATE.NEW_LINE = true; 
 				objZNCFGTBM_UZADD_DATE.Name = "Txt_ZNCFGTBM_UZADD_DATE"; 
 				objZNCFGTBM_UZADD_DATE.Caption = _Captions.Caption(UID_CODE, "lbl_UZADD_DATE"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_UZADD_DATE);
+				oXForm.AuthObject(objZNCFGTBM_UZADD_DATE);
 				objZNCFGTBM_UZADD_USER.Name = "Txt_ZNCFGTBM_UZADD_USER"; 
 				objZNCFGTBM_UZADD_USER.Caption = _Captions.Caption(UID_CODE, "lbl_UZADD_USER"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_UZADD_USER);
+				oXForm.AuthObject(objZNCFGTBM_UZADD_USER);
 				objZNCFGTBM_UZCHG_DATE.NEW_LINE = true; 
 				objZNCFGTBM_UZCHG_DATE.Name = "Txt_ZNCFGTBM_UZCHG_DATE"; 
 				objZNCFGTBM_UZCHG_DATE.Caption = _Captions.Caption(UID_CODE, "lbl_UZCHG_DATE"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_UZCHG_DATE);
+				oXForm.AuthObject(objZNCFGTBM_UZCHG_DATE);
 				objZNCFGTBM_UZCHG_USER.Name = "Txt_ZNCFGTBM_UZCHG_USER"; 
 				objZNCFGTBM_UZCHG_USER.Caption = _Captions.Caption(UID_CODE, "lbl_UZCHG_USER"); 
-				oXForm.AuthObject((AComponent)objZNCFGTBM_UZCHG_USER);
+				oXForm.AuthObject(objZNCFGTBM_UZCHG_USER);
 			}
 
 			objDATA_VFS_UXDIR_CODE.Name = "Txt_DATA_VFS_UXDIR_CODE";
@@ -461,7 +461,7 @@ namespace Ixlelin.UserPanel {
 			objZNCFGTBM_XUID_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE"); 
             // The screen code is shown as fixed text, not loaded from the record.
             objZNCFGTBM_XUID_CODE.Text = UID_CODE;
-			oXForm.AuthObject((AComponent)objZNCFGTBM_XUID_CODE);
+			oXForm.AuthObject(objZNCFGTBM_XUID_CODE);
 			
 			_Captions.Caption(UID_CODE, "lbl_XUID_CODE");
 
