@@ -19,7 +19,6 @@ namespace Ixlelin.UserPanel
         private const String ZFILE_NAME  = "UID02166AM";
         private const String IXLELIN_EDITION = "MIN";
         private CriteriaRetrieve    objRetrieveEntity;
-        private List<EntityObject>  objEntityContainer;
         private Condition           objCondition     ;
 
 		private ZZDefault            objDefault           = new ZZDefault    ();
