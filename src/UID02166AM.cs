@@ -169,7 +169,7 @@ namespace Ixlelin.UserPanel
 
 			ZZSQLStatement oStatement = new ZZSQLStatement();
 			oStatement.Trans       = base.Trans;
-			oStatement.UID_CODE    = "UID02166A";
+			oStatement.UID_CODE    = this.objDefault.UID_CODE;
 			oStatement.ZZLiveBlock = base.ZZLiveBlock;
 			oStatement.Restrict    = objEventArgs.Top + 1;
 			oStatement.Process("QID02166A");

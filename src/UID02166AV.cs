@@ -557,7 +557,7 @@ namespace Ixlelin.UserPanel {
 			// just before rendering. Exceptions added to the public list before this call are
 			// therefore the ones rendered.
 			oWindow.WindowsStatus = _STATUS_DATA;
-			oWindow.UID_CODE = "UID02166A";
+			oWindow.UID_CODE = UID_CODE;
 			oWindow.Template = "";
 			oWindow.Trans = Trans;
 			oWindow.Exceptions = this.Exceptions;
